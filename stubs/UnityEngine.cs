@@ -137,7 +137,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1, deltaTime;
-		public static float time => (float)Engine.time;
 	}
 
 	// Kept in memory only; they last as long as the program.
