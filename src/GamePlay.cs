@@ -66,9 +66,11 @@ public class GamePlay : MonoBehaviour
     }
     private void Update()
     {
-        // Queues a new call every frame, so after the first two seconds PointLight runs about once
-        // per frame and the two lights swap nearly every frame.
-        Invoke("PointLight", 2);
+        // Queues the next call only when none is pending, so the two lights swap every two seconds.
+        if (!IsInvoking("PointLight"))
+        {
+            Invoke("PointLight", 2);
+        }
        
     }
     //Key Manager

@@ -28,9 +28,12 @@ public class Navdestination : MonoBehaviour
 
     void Update()
     {
-        // Looks up the agent every frame and sets it to chase Destination.
+        // Looks up the agent every frame and, while it is on, sets it to chase Destination.
         NavMeshAgent Enemyner = this.GetComponent<NavMeshAgent>();
-        Enemyner.destination = Destination.position;
+        if (Enemyner.enabled)
+        {
+            Enemyner.destination = Destination.position;
+        }
         Distance = Vector3.Distance(transform.position, Destination.position);
         // Inside 2 units counts as caught.
         if (Distance <= 2)
@@ -60,9 +63,11 @@ public class Navdestination : MonoBehaviour
             }
             Anim.Play("Zombie Attack");
             Enemyner.enabled = false;
-            // Called every frame while in range, so several Blood calls get queued; each one loads
-            // scene 1 again after half a second.
-            Invoke("Blood", 1);
+            // Blood shows a second after the catch and loads scene 1 again half a second later.
+            if (!IsInvoking("Blood"))
+            {
+                Invoke("Blood", 1);
+            }
         }
         else
         {

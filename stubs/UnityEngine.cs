@@ -65,10 +65,17 @@ namespace UnityEngine
 		// Calls a message method by name, private ones too, as the engine does.
 		internal void Send(string message, params object[] args) =>
 			GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
-		public void Invoke(string methodName, float time) => StartCoroutine(Call(methodName, time));
+		readonly List<string> invoking = new List<string>();
+		public void Invoke(string methodName, float time)
+		{
+			invoking.Add(methodName);
+			StartCoroutine(Call(methodName, time));
+		}
+		public bool IsInvoking(string methodName) => invoking.Contains(methodName);
 		IEnumerator Call(string methodName, float time)
 		{
 			yield return new WaitForSeconds(time);
+			invoking.Remove(methodName);
 			Send(methodName);
 		}
 		public void StartCoroutine(IEnumerator routine) => Engine.Run(routine);

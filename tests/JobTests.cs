@@ -82,13 +82,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Lights_take_turns_from_two_seconds_on()
+	public void Lights_take_turns_every_two_seconds_from_two_seconds_on()
 	{
 		Level();
-		string[] before = Shown(Run("wait 1.8")), first = Shown(Run("wait 0.3")), next = Shown(Run("wait 0.1"));
+		string[] before = Shown(Run("wait 1.8")), first = Shown(Run("wait 0.3")), held = Shown(Run("wait 0.1", "tap Pause", "wait 1", "tap Resume", "wait 1.6")), next = Shown(Run("wait 0.3"));
 		Assert.Contains("Light0", before);
 		Assert.Contains("Light1", before);
 		Assert.NotEqual(first.Contains("Light0"), first.Contains("Light1"));
+		Assert.Equal(first.Contains("Light0"), held.Contains("Light0"));
 		Assert.Equal(first.Contains("Light0"), next.Contains("Light1"));
 	}
 
